@@ -114,8 +114,8 @@ public class Player : MonoBehaviour
         // Raycast from the wrist out in the direction pointed by the lower arm.
         RaycastHit[] hits = Physics.RaycastAll(new Ray(_aimStartPosition, _aimEndPosition.normalized), float.MaxValue);
 
-        // RaycastAll returns hits in no guaranteed order, so the Player taken is the first in the
-        // array and not necessarily the closest.
+        // RaycastAll returns hits in no guaranteed order, so they are sorted nearest first.
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         foreach (RaycastHit hit in hits)
         {
             GameObject hitGameObject = hit.transform.gameObject;
