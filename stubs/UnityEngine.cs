@@ -1,5 +1,5 @@
-// Stands in for the engine calls that src/ and example/ make; not an engine. Nothing is drawn,
-// and one process is the server and one client.
+// Stands in for the engine calls that src/ and example/ make; not an engine. Nothing is drawn;
+// one process is the server and one client.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -38,9 +38,9 @@ public class GameObject : Object
 
     public void SendMessage(string methodName, params object[] args)
     {
-        foreach (Component c in _components.FindAll(c => c is MonoBehaviour))
+        foreach (Component script in _components.FindAll(c => c is MonoBehaviour))
         {
-            c.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(c, args);
+            script.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(script, args);
         }
     }
 }
@@ -160,7 +160,7 @@ public struct RaycastHit
 
 public static class Physics
 {
-    // Hits come back in Scene order.
+    // Hits come in Scene order.
     public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
     {
         List<RaycastHit> hits = new();
