@@ -19,7 +19,7 @@ public class Player : MonoBehaviour
 
     private Transform _headBoneTransform;
     private Vector3 _aimStartPosition;
-    private Vector3 _aimEndPosition;
+    private Vector3 _aimDirection;
 
     private float _bulletFiredCooldown;
     private int _bulletsLeft;
@@ -68,9 +68,9 @@ public class Player : MonoBehaviour
         _aimStartPosition = wristBone.position;
         // This holds an elbow-to-wrist direction, not a point. Only its normalized form is used,
         // so its length does not matter.
-        _aimEndPosition = wristBone.position - elbowBone.position;
+        _aimDirection = wristBone.position - elbowBone.position;
 
-        Debug.DrawRay(_aimStartPosition, _aimEndPosition.normalized * 100.0f, Color.red);
+        Debug.DrawRay(_aimStartPosition, _aimDirection.normalized * 100.0f, Color.red);
     }
 
     public void OnHitByBullet()
@@ -112,7 +112,7 @@ public class Player : MonoBehaviour
         GameObject hitPlayerGameObject = null;
 
         // Raycast from the wrist out in the direction pointed by the lower arm.
-        RaycastHit[] hits = Physics.RaycastAll(new Ray(_aimStartPosition, _aimEndPosition.normalized), float.MaxValue);
+        RaycastHit[] hits = Physics.RaycastAll(new Ray(_aimStartPosition, _aimDirection.normalized), float.MaxValue);
 
         // RaycastAll returns hits in no guaranteed order, so they are sorted nearest first.
         System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
