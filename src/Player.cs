@@ -33,8 +33,7 @@ public class Player : MonoBehaviour
         _networkView = GetComponent<NetworkView>();
         _renderer = GetComponentInChildren<Renderer>();
 
-        GameObject gameManagerGameObject = GameObject.Find("GameManager");
-        _networkingManager = gameManagerGameObject.GetComponent<NetworkingManager>(); 
+        _networkingManager = GameObject.Find("GameManager").GetComponent<NetworkingManager>();
 
         _animator = GetComponentInChildren<Animator>();
         _headBoneTransform = _animator.GetBoneTransform(HumanBodyBones.LeftEye);
@@ -109,8 +108,6 @@ public class Player : MonoBehaviour
 
         Debug.Log("Bullet fired.");
 
-        GameObject hitPlayerGameObject = null;
-
         // Raycast from the wrist out in the direction pointed by the lower arm.
         RaycastHit[] hits = Physics.RaycastAll(new Ray(_aimStartPosition, _aimDirection.normalized), float.MaxValue);
 
@@ -127,8 +124,7 @@ public class Player : MonoBehaviour
                 if (p && p != this)
                 {
                     p.OnHitByBullet();
-                    hitPlayerGameObject = hitGameObject;
-                    _networkingManager.OnPlayerShot(hitPlayerGameObject);
+                    _networkingManager.OnPlayerShot(hitGameObject);
                     break;
                 }
             }
@@ -141,8 +137,7 @@ public class Player : MonoBehaviour
         GameObject clientControllerGO = GameObject.Find("ClientControllerObject");
         if (clientControllerGO)
         {
-            ClientController cc = clientControllerGO.GetComponent<ClientController>();
-            return cc;
+            return clientControllerGO.GetComponent<ClientController>();
         }
 
         return null;
